@@ -1,0 +1,76 @@
+namespace MSGIS4Mobile.Properties
+{
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Drawing;
+    using System.Globalization;
+    using System.Reflection;
+    using System.Resources;
+    using System.Runtime.CompilerServices;
+
+    [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0"), DebuggerNonUserCode, CompilerGenerated]
+    internal class Resources
+    {
+        private static ResourceManager resourceMan;
+        private static CultureInfo resourceCulture;
+
+        internal Resources()
+        {
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        internal static ResourceManager ResourceManager
+        {
+            get
+            {
+                if (object.ReferenceEquals(resourceMan, null))
+                {
+                    ResourceManager manager = new ResourceManager("MSGIS4Mobile.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = manager;
+                }
+                return resourceMan;
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        internal static CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+
+        internal static Bitmap exit
+        {
+            get
+            {
+                object obj2 = ResourceManager.GetObject("exit", resourceCulture);
+                return (Bitmap)obj2;
+            }
+        }
+
+        internal static Bitmap settings
+        {
+            get
+            {
+                object obj2 = ResourceManager.GetObject("settings", resourceCulture);
+                return (Bitmap)obj2;
+            }
+        }
+
+        internal static Bitmap sync
+        {
+            get
+            {
+                object obj2 = ResourceManager.GetObject("sync", resourceCulture);
+                return (Bitmap)obj2;
+            }
+        }
+    }
+}
