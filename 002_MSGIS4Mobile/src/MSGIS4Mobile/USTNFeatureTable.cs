@@ -358,7 +358,7 @@ namespace MSGIS4Mobile
       // the row's geometry.
       if (id > 0)
       {
-        ele = this.Globals.objUstn.ActiveModelReference.GetElementByID64(id) as MicroStationDGN.Element;
+        ele = Globals.objUstn.ActiveModelReference.GetElementByID64(id) as MicroStationDGN.Element;
       }
       else
       {
@@ -430,7 +430,7 @@ namespace MSGIS4Mobile
       }
       else
       {
-        this.Globals.objUstn.ActiveModelReference.AddElement(ele);
+        Globals.objUstn.ActiveModelReference.AddElement(ele);
       }
 
       // ID64 is narrowed to int, so ids above int.MaxValue do not survive the cast.
