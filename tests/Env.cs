@@ -1,0 +1,60 @@
+using System;
+using System.Data.Odbc;
+using System.IO;
+using MSGIS4Mobile;
+
+namespace Tests
+{
+    /// <summary>
+    /// What the tests share: the run's folder (check.sh sets G4M_TESTDIR), a stand-in drawing
+    /// attached as the host does it, and plain SQL on the database for setting up and checking.
+    /// </summary>
+    public static class Env
+    {
+        public static string Dir
+        {
+            get { return Environment.GetEnvironmentVariable("G4M_TESTDIR") ?? Path.GetTempPath(); }
+        }
+
+        public static string Udl
+        {
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_MSGIS4Mobile/db/G4M.udl")); }
+        }
+
+        /// <summary>A new empty drawing attached through clsG4M.SetAppl, with a fresh database state.</summary>
+        public static MicroStationDGN.Application NewDrawing(string name)
+        {
+            string path = Path.Combine(Dir, name, name + ".dgn");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.Delete(path);
+            MicroStationDGN.Application app = new MicroStationDGN.Application(path);
+            new clsG4M().SetAppl(app);
+            Globals.objDB = null;
+            Globals.mscatalog = null;
+            Globals.strDB = "G4M";
+            return app;
+        }
+
+        public static int Sql(string sql, params object[] args)
+        {
+            using (OdbcConnection c = new OdbcConnection("DSN=G4M"))
+            using (OdbcCommand cmd = new OdbcCommand(sql, c))
+            {
+                c.Open();
+                foreach (object a in args) cmd.Parameters.AddWithValue("@p", a);
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        public static object Scalar(string sql, params object[] args)
+        {
+            using (OdbcConnection c = new OdbcConnection("DSN=G4M"))
+            using (OdbcCommand cmd = new OdbcCommand(sql, c))
+            {
+                c.Open();
+                foreach (object a in args) cmd.Parameters.AddWithValue("@p", a);
+                return cmd.ExecuteScalar();
+            }
+        }
+    }
+}
