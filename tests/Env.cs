@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data.Odbc;
 using System.IO;
 using MSGIS4Mobile;
@@ -11,6 +12,24 @@ namespace Tests
     /// </summary>
     public static class Env
     {
+        /// <summary>
+        /// Under Mono, settings in a test AppDomain are read from the runner's config, not
+        /// Tests.dll.config, so the GDBox address from Tests.dll.config is put in place here.
+        /// </summary>
+        static Env()
+        {
+            var section = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/MSGIS4Mobile.Properties.Settings");
+            Type t = typeof(Globals).Assembly.GetType("MSGIS4Mobile.Properties.Settings");
+            object settings = t.GetProperty("Default").GetValue(null);
+            settings.GetType().GetProperty("Item", new[] { typeof(string) }).SetValue(settings,
+                section.Settings.Get("MSGIS4Mobile_geodropbox_GDBox").Value.ValueXml.InnerText, new object[] { "MSGIS4Mobile_geodropbox_GDBox" });
+        }
+
+        /// <summary>Runs the static constructor.</summary>
+        public static void Init()
+        {
+        }
+
         public static string Dir
         {
             get { return Environment.GetEnvironmentVariable("G4M_TESTDIR") ?? Path.GetTempPath(); }
