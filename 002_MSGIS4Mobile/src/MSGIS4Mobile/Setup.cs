@@ -33,18 +33,10 @@ namespace MSGIS4Mobile
                         values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
                         if (File.Exists(FileName))
                         {
-                            // An unreadable file leaves the settings empty rather than failing
-                            // the caller; the next Save rewrites it.
-                            try
-                            {
-                                XmlDocument doc = new XmlDocument();
-                                doc.Load(FileName);
-                                foreach (XmlElement e in doc.SelectNodes("/settings/setting"))
-                                    values[e.GetAttribute("key")] = e.GetAttribute("value");
-                            }
-                            catch (XmlException)
-                            {
-                            }
+                            XmlDocument doc = new XmlDocument();
+                            doc.Load(FileName);
+                            foreach (XmlElement e in doc.SelectNodes("/settings/setting"))
+                                values[e.GetAttribute("key")] = e.GetAttribute("value");
                         }
                     }
                     return values;
