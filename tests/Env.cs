@@ -54,6 +54,17 @@ namespace Tests
             return app;
         }
 
+        /// <summary>
+        /// Sets (when value is given) and reads one of the add-in's user settings; Setup.Settings
+        /// is internal to MSGIS4Mobile.
+        /// </summary>
+        public static string Setting(string key, string value = null)
+        {
+            Type t = typeof(clsG4M).Assembly.GetType("MSGIS4Mobile.Setup+Settings");
+            if (value != null) t.GetMethod("AddValue").Invoke(null, new object[] { key, value });
+            return (string)t.GetMethod("GetValue").Invoke(null, new object[] { key });
+        }
+
         public static int Sql(string sql, params object[] args)
         {
             using (OdbcConnection c = new OdbcConnection("DSN=G4M"))

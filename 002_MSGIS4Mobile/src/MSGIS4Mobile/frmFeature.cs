@@ -69,7 +69,8 @@ namespace MSGIS4Mobile
                     {
                         e.Node.Nodes.Clear();
 
-                        Globals.objDB.Open();
+                        if (Globals.objDB.State == ConnectionState.Closed)
+                            Globals.objDB.Open();
                         string s = "SELECT cname,mslink from category order by cname";
                         OleDbCommand cmd = new OleDbCommand(s, Globals.objDB);
 

@@ -168,6 +168,7 @@ namespace MSGIS4Mobile
         /// </summary>
         private bool g4Mctrl1_GetTable(ref G4MFeatureTable table, string name, string theme, SyncLog sync)
         {
+            Globals.strDB = Setup.Settings.GetValue(sync.ustnCode + "_USTNDB");
             USTNFeatureTable t = new USTNFeatureTable(sync.datasource);
             int.TryParse(sync.ustnCode, out t.featureCode);
             t.Name = name;
