@@ -74,10 +74,13 @@ namespace MicroStationDGN
             throw new ArgumentException("Unknown object: " + progId);
         }
 
-        // There is no cell library: any name gives a cell at origin, without sub-elements.
+        // There is no cell library: any name gives a cell at origin holding one sub-element, a
+        // one-point line there, as a library cell holds its graphics.
         public CellElement CreateCellElement3(string cellName, ref Point3d origin, bool trueScale)
         {
-            return new CellElement(cellName, origin);
+            CellElement cell = new CellElement(cellName, origin);
+            cell.Subs.Add(new LineElement(new List<Point3d> { origin }));
+            return cell;
         }
 
         public Element CreatePointStringElement1(Element template, ref Array vertices, bool disjoint)

@@ -24,7 +24,7 @@ namespace MicroStationDGN
 
         public MsdElementType Type { get; private set; }
 
-        public Level Level { get; set; }
+        public virtual Level Level { get; set; }
 
         public void let_Level(Level level) { Level = level; }
 
@@ -191,6 +191,13 @@ namespace MicroStationDGN
         public Point3d Origin { get; private set; }
 
         public ElementEnumerator GetSubElements() { return new ElementEnumerator(new List<Element>(Subs)); }
+
+        // The sub-elements go to the cell's level with it.
+        public override Level Level
+        {
+            get { return base.Level; }
+            set { base.Level = value; foreach (Element sub in Subs) sub.Level = value; }
+        }
 
         public override void Move(ref Point3d offset)
         {

@@ -29,11 +29,19 @@ namespace System.Data.OleDb
         public string ConnectionString
         {
             get { return cs; }
-            set { cs = value; Inner.ConnectionString = ToOdbc(value); }
+            // OPTION=2: an UPDATE counts the rows it matched, as OLE DB providers do; MariaDB counts
+            // only changed rows, which a command builder's Update takes as a concurrency violation.
+            set { cs = value; Inner.ConnectionString = ToOdbc(value).TrimEnd(';') + ";OPTION=2"; }
         }
 
         public ConnectionState State { get { return Inner.State; } }
-        public void Open() { Inner.Open(); }
+
+        // A backslash in a string literal is a plain character, as in Jet and SQL Server.
+        public void Open()
+        {
+            Inner.Open();
+            using (var c = new OdbcCommand("set sql_mode=concat(@@sql_mode, ',NO_BACKSLASH_ESCAPES')", Inner)) c.ExecuteNonQuery();
+        }
         public void Close() { Inner.Close(); }
         public void Dispose() { Inner.Dispose(); }
         public OleDbCommand CreateCommand() { return new OleDbCommand(null, this); }
@@ -110,10 +118,16 @@ namespace System.Data.OleDb
 
         public OleDbCommand(string cmdText, OleDbConnection connection)
         {
-            Inner = new OdbcCommand(cmdText, connection == null ? null : connection.Inner);
+            Inner = new OdbcCommand(Jet(cmdText), connection == null ? null : connection.Inner);
         }
 
-        public string CommandText { get { return Inner.CommandText; } set { Inner.CommandText = value; } }
+        // Jet's date literal #yyyy-MM-dd HH:mm:ss# (where MariaDB reads # as a comment) becomes '...'.
+        static string Jet(string sql)
+        {
+            return sql == null ? null : Text.RegularExpressions.Regex.Replace(sql, @"#(\d{4}-\d\d-\d\d( \d\d:\d\d:\d\d)?)#", "'$1'");
+        }
+
+        public string CommandText { get { return Inner.CommandText; } set { Inner.CommandText = Jet(value); } }
         public OdbcParameterCollection Parameters { get { return Inner.Parameters; } }
         public OleDbDataReader ExecuteReader() { return new OleDbDataReader(Inner.ExecuteReader()); }
         public int ExecuteNonQuery() { return Inner.ExecuteNonQuery(); }

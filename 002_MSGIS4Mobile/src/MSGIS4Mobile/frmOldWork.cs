@@ -86,6 +86,7 @@ namespace MSGIS4Mobile
 
             this.Text += " " + version;
             listBox1.Items.Add("MS GIS4Mobile version " + version);
+            if (Globals.strDB == "") Globals.strDB = Setup.Settings.GetValue("USTNDB");
             ListFeatures();
             setbut();
         }
@@ -1341,6 +1342,8 @@ namespace MSGIS4Mobile
                             dtLastImport = System.DateTime.Now.AddYears(-50);
                         else
                             dtLastImport = DateTime.Parse(lsv.SubItems[3].Text);
+                        // Deletes are fetched since the last import, from before this run's import.
+                        DateTime dtDeletedSince = dtLastImport;
 
                         if (chkImport.Checked)
                         {
@@ -1369,7 +1372,7 @@ namespace MSGIS4Mobile
                         {
                             listBox1.Items.Add("Deleting ..");
                             listBox1.Refresh();
-                            DeleteSync(theme, feature, guid, pwd, nfeaId, dtLastImport, svc);
+                            DeleteSync(theme, feature, guid, pwd, nfeaId, dtDeletedSince, svc);
                             listBox1.Items.Add("Delete complete");
                             listBox1.Refresh();
                         }
