@@ -67,23 +67,22 @@ namespace Tests
 
         public static int Sql(string sql, params object[] args)
         {
-            using (OdbcConnection c = new OdbcConnection("DSN=G4M"))
-            using (OdbcCommand cmd = new OdbcCommand(sql, c))
-            {
-                c.Open();
-                foreach (object a in args) cmd.Parameters.AddWithValue("@p", a);
-                return cmd.ExecuteNonQuery();
-            }
+            return (int)Run(sql, args, cmd => cmd.ExecuteNonQuery());
         }
 
         public static object Scalar(string sql, params object[] args)
+        {
+            return Run(sql, args, cmd => cmd.ExecuteScalar());
+        }
+
+        static object Run(string sql, object[] args, Func<OdbcCommand, object> exec)
         {
             using (OdbcConnection c = new OdbcConnection("DSN=G4M"))
             using (OdbcCommand cmd = new OdbcCommand(sql, c))
             {
                 c.Open();
                 foreach (object a in args) cmd.Parameters.AddWithValue("@p", a);
-                return cmd.ExecuteScalar();
+                return exec(cmd);
             }
         }
     }
