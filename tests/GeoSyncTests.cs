@@ -219,7 +219,7 @@ namespace Tests
             int pictures = -1;
             ctrl.VerifyTable += (code, f, n) => { flds = (List<myField>)f; pictures = n; };
             C<ListView>("lvSync").Items[0].Selected = true;
-            var seen = UI.Run(() => C<Button>("cmdVerify").PerformClick(), f => UI.Click(f, MessageText(f).Contains("[LAID]") ? "Cancel" : "OK"));
+            var seen = UI.Run(() => C<Button>("cmdVerify").PerformClick(), f => UI.Click(f, UI.MessageText(f).Contains("[LAID]") ? "Cancel" : "OK"));
 
             Assert.Equal(new[] { "NAME string", "DIAMETER double", "LAID dateTime", "VALVES integer", "PICTURE1 string", "PICTURE2 string" },
                          flds.Select(f => f.GisName + " " + f.g4mType));
@@ -238,12 +238,6 @@ namespace Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).Reverse().ToList())
                 f.BeginInvoke((Action)f.Close);
             return true;
-        }
-
-        static string MessageText(Form f)
-        {
-            var fld = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            return fld == null ? "" : fld.GetValue(f) + "";
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace Tests
                     if (before.Contains(f) || handled.Contains(f) || !f.Visible || !f.Modal)
                         continue;
                     handled.Add(f);
-                    seen.Add(f.Text + ": " + MessageText(f) + string.Join(" ", AllControls(f).Select(c => c.Text)));
+                    seen.Add(f.Text + ": " + MessageText(f) + " " + string.Join(" ", AllControls(f).Select(c => c.Text)));
                     if (!answer(f))
                         f.Close();
                 }
@@ -54,10 +54,10 @@ namespace Tests
         }
 
         /// <summary>A MessageBox draws its text itself; Mono keeps it in a private field.</summary>
-        static string MessageText(Form f)
+        public static string MessageText(Form f)
         {
             var fld = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            return fld == null ? "" : fld.GetValue(f) + " ";
+            return fld == null ? "" : fld.GetValue(f) + "";
         }
 
         public static IEnumerable<Control> AllControls(Control c)
