@@ -28,7 +28,10 @@ static class Program
         g4m.SetAppl(new MicroStationDGN.Application(dgn));
         if (args.Contains("old"))
         {
-            Application.Run(new frmOldWork());
+            frmOldWork old = new frmOldWork();
+            // Exit hides the window (the host keeps its add-in loaded); here that ends the example.
+            old.VisibleChanged += (s, e) => { if (!old.Visible) Application.ExitThread(); };
+            Application.Run(old);
             return;
         }
         // The host hands over its main window's handle, which owns the add-in's window.

@@ -144,6 +144,9 @@ namespace Tests
             Env.Sql("insert into category (mslink, cname) values (7110, 'GsCat')");
             Env.Sql("insert into feature (mslink, fname, category, tablename, fcellname) values (7112, 'GsValve', 7110, 'gs_valve', '')");
             Env.Sql("create table gs_valve (mslink int, NAME varchar(20), G4MID varchar(36))");
+            // As the program starts: not connected, and the database only in "USTNDB" (as start.sh sets it).
+            Globals.strDB = "";
+            Env.Setting("USTNDB", "G4M");
             Show();
             Assert.Contains(Theme, C<ComboBox>("cmbTheme").Items.Cast<string>());
             Assert.Contains("Damage", C<ComboBox>("cmbTheme").Items.Cast<string>());

@@ -43,13 +43,13 @@ namespace MSGIS4Mobile
 
         private void button2_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            this.Close();
         }
 
         private void button1_Click(object sender, EventArgs e)
         {
             save();
-            this.Hide();
+            this.Close();
         }
 
         private void cmdList_Click(object sender, EventArgs e)

@@ -214,6 +214,7 @@ namespace MSGIS4Mobile
             // The sync file sits beside the active design file, e.g. C:\Maps\site.dgn gives
             // C:\Maps\GeoSync.xml.
             g4Mctrl1.strSyncfile = System.IO.Path.GetDirectoryName(g4Mctrl1.strSyncfile) + "\\GeoSync.xml";
+            if (Globals.strDB == "") Globals.strDB = Setup.Settings.GetValue("USTNDB");
             g4Mctrl1.SetGIS("USTN",false);
             
             SetGdal();
