@@ -195,16 +195,17 @@ namespace Tests
             Show();
             C<ComboBox>("cmbTheme").SelectedItem = Theme;
             Choose(C<ComboBox>("cmbFeature"), "l:7115");
-            var seen = UI.Run(() => C<Button>("cmdAdd").PerformClick(), f =>
+            // OK with nothing selected, then with a root selected; each message is closed.
+            var seen = UI.Run(() => C<Button>("cmdAdd").PerformClick(), f => f is frmFeature && f.BeginInvoke((Action)(() =>
             {
-                if (f is frmFeature)
-                {
-                    UI.Find<ComboBox>(f, "cmbUtmZone").SelectedItem = "s34j";
-                    return UI.Click(f, "OK");
-                }
-                return CloseAll();
-            });
-            Assert.Contains(seen, x => x.Contains("Must select feature"));
+                TreeView t = UI.Find<TreeView>(f, "treeView1");
+                UI.Find<ComboBox>(f, "cmbUtmZone").SelectedItem = "s34j";
+                UI.Find<Button>(f, "button1").PerformClick();
+                t.SelectedNode = t.Nodes["lv"];
+                UI.Find<Button>(f, "button1").PerformClick();
+                f.Close();
+            })) != null);
+            Assert.Equal(2, seen.Count(x => x.Contains("Must select feature")));
             Assert.Contains("Add cancelled", Log);
             Assert.Empty(C<ListView>("lvSync").Items);
             Assert.False(File.Exists(SyncFile));
@@ -292,8 +293,9 @@ namespace Tests
                     "GsShapes|7141|ETRS89 32 N");
             Env.Sql("insert into feature (mslink, fname, category, tablename, fcellname) values (7141, 'GsShapes', 0, 'gs_shapes', '')");
             Env.Sql("insert into mscatalog (tablename, entitynum) values ('gs_shapes', 7140)");
-            Env.Sql("create table gs_shapes (mslink int, NAME varchar(20), LAID datetime)");
-            Env.Sql("insert into gs_shapes values (3, 'm3', '2024-05-01 10:00:00')");
+            Env.Sql("create table gs_shapes (mslink int, NAME varchar(20), LAID datetime, RINGS int)");
+            Env.Sql("insert into gs_shapes values (3, 'm3', '2024-05-01 10:00:00', 2)");
+            Env.Setting("7141_USTNDB", "G4M");
             Show();
             RunSync();
 
@@ -310,6 +312,15 @@ namespace Tests
             Assert.Equal(new[] { 9.001601, 55.945375 }, Vertex(g[1], 1, 2));
             // The hole runs backwards: its second point is the third drawn, (500020, 6200020).
             Assert.Equal(new[] { 9.00032, 55.945555 }, Vertex(g[3], 2, 2));
+
+            // The linked cell's row carries its attributes, an int column as int.
+            USTNFeatureTable table = new USTNFeatureTable("");
+            table.featureCode = 7141;
+            Assert.True(table.Open(Syncs().Single()));
+            System.Data.DataTable dt = new System.Data.DataTable();
+            table.GetDataset(dt, p => { }, m => { });
+            System.Data.DataRow linked = dt.Select("mslink = 3").Single();
+            Assert.Equal(new object[] { "m3", "2024-05-01 10:00:00", 2 }, new[] { linked["NAME"], linked["LAID"], linked["RINGS"] });
         }
 
         [Fact]

@@ -162,8 +162,8 @@ namespace Tests
                 "select concat_ws('|', NAME, DEPTH, COUNT, FOUND, FIXED, MAPID) from ow_damage where mslink=? and LAST_EDITED is not null", ma));
             // Text is cut to one below the column's length; text that is no number leaves an int column empty.
             Assert.Equal("abcdefghijklmnopqrs|", Env.Scalar("select concat_ws('|', NAME, ifnull(COUNT, '')) from ow_damage where mslink=?", mb));
-            // Without image download the row keeps the service's address of the picture.
-            Assert.Equal("http://www.geoimages.example/geoboxmap/getimg.aspx?user=g4m/demo&pw=demo&theme=OwDamage&id=" + b,
+            // Without image download the row keeps the service's address of the picture, with no password.
+            Assert.Equal("http://www.geoimages.example/geoboxmap/getimg.aspx?user=g4m/demo&theme=OwDamage&id=" + b,
                          Env.Scalar("select IMAGEFILE from ow_damage where mslink=?", mb));
 
             XElement[] es = Shadow.Element("feature").Elements("e").ToArray();
@@ -187,6 +187,14 @@ namespace Tests
             Assert.Equal(6189364.80648625, (double)cell.Attribute("y"), 3);
             Assert.Equal(m, Link(cell, 8001));
             Assert.Equal("crack", Env.Scalar("select NAME from ow_damage where mslink=?", m));
+
+            // An edit of a cell deleted in the drawing leaves it deleted, and the import goes on.
+            app.ActiveModelReference.RemoveElement(app.ActiveModelReference.GetElementByID64(long.Parse(cell.Attribute("id").Value)));
+            Put("55.9 12.5", "<NAME>edited</NAME>", a);
+            Put("55.6 12.5", "<NAME>new</NAME>");
+            Assert.Empty(Sync("chkImport"));
+            Assert.Contains("Imported 1 new objects", Log);
+            Assert.Single(Cells);
         }
 
         [Fact]
@@ -195,14 +203,14 @@ namespace Tests
             Guid a = Put("55.71 12.51", "<NAME>crack</NAME><DEPTH>2.5</DEPTH><FOUND>2024-01-02T10:00:00</FOUND><FIXED>false</FIXED>");
             Open("owexport");
             Sync("chkImport");
-            Env.Sql("insert into ow_damage (mslink, NAME, COUNT) values (8050, 'drawn', 4)");
+            Env.Sql("insert into ow_damage (mslink, NAME, COUNT) values (8050, 'drawn & <b>', 4)");
             Draw(X0, Y0, Fea, 8050);
 
             Assert.Empty(Sync("chkExport"));
             Assert.Contains("Exporteret 1 nye records til GeoDropBox", Log);
             Assert.Contains("Opdateret 0 records i GeoDropBox", Log);
             XElement drawn = Server.Single(f => new Guid(f.Element("ID").Value) != a);
-            Assert.Equal("drawn", drawn.Element("NAME").Value);
+            Assert.Equal("drawn & <b>", drawn.Element("NAME").Value);
             Assert.Equal("4", drawn.Element("COUNT").Value);
             Assert.Equal("55.700000 12.500000", drawn.Elements().Single(e => e.Name.LocalName == "Point").Value);
             Assert.NotNull(Env.Scalar("select last_export from gis4mobile where theme=?", Theme) as DateTime?);
@@ -222,14 +230,16 @@ namespace Tests
             Guid b = Put("55.71 12.51", "<NAME>gone in drawing</NAME>");
             Open("owdelete");
             Sync("chkImport");
-            svc.DeleteFeature(U, P, Theme, a);
             long idb = long.Parse(Shadow.Descendants("e").Single(e => e.Element("guid").Value == b.ToString()).Element("id").Value);
             app.ActiveModelReference.RemoveElement(app.ActiveModelReference.GetElementByID64(idb));
+            Assert.Empty(Sync("chkSynkDel"));
+            Assert.Contains("Slettet 1 fra GeoDropBox theme OwDamage", Log);
+            Assert.Equal(new[] { a.ToString() }, Shadow.Descendants("guid").Select(g => g.Value));
+            svc.DeleteFeature(U, P, Theme, a);
 
             // Checked with Import, as a user syncs: the deletes since the last import still count.
             Assert.Empty(Sync("chkImport", "chkSynkDel"));
             Assert.Contains("Slettet 1 fra feature: OwDamage", Log);
-            Assert.Contains("Slettet 1 fra GeoDropBox theme OwDamage", Log);
             Assert.Empty(Cells);
             Assert.Empty(Live);
             Assert.Empty(Shadow.Descendants("e"));
@@ -342,16 +352,21 @@ namespace Tests
                     t.SelectedNode = cat.Nodes.Cast<TreeNode>().Single(n => n.Text == "OwDamage");
                     use.PerformClick();
                     ((Button)c("cmdSave")).PerformClick();
+                    // A number that is no feature is not saved, and OK then keeps the dialog open.
+                    g[1, g.Rows.Cast<DataGridViewRow>().First(r => Theme.Equals(r.Cells[0].Value)).Index].Value = "x";
+                    ((Button)c("button1")).PerformClick();
+                    shown.Add("open " + f.Visible);
                 }
                 catch (Exception e) { err = e; }
                 f.Close();
             })) != null);
             Assert.Null(err);
-            Assert.Single(seen);
+            Assert.Equal(2, seen.Count);
+            Assert.Contains("<x>", seen[1]);
             Assert.Contains("Damage", themes);
             // The second listing shows the row the first Save wrote.
             string attrs = "|NAME,DEPTH,COUNT,FOUND,FIXED";
-            Assert.Equal(new[] { "|" + attrs, "lv False", "level True", "8013|OwLevel" + attrs }, shown);
+            Assert.Equal(new[] { "|" + attrs, "lv False", "level True", "8013|OwLevel" + attrs, "open True" }, shown);
             Assert.Equal(U, Env.Setting("uid"));
             Assert.Equal("1", Env.Setting("downloadImg"));
             Assert.Equal(Path.Combine(dir, "shadow2"), Env.Setting("shdwFldr"));
@@ -407,11 +422,13 @@ namespace Tests
             object s = NewShadow(folder, "OwSave", "w.dgn");
             Call(s, "SetGDBProp", "12", "g1", "c1", dt);
             Call(s, "SetMSLink", "12", "5");
+            Call(s, "SetLastImport", last);
             Call(s, "Save", last);
             Assert.Equal(last.ToString(), XDocument.Load(Path.Combine(folder, "ustn_OwSave_shdw.xml")).Root.Element("feature").Element("lastexport").Value);
             object r = NewShadow(folder, "OwSave", " W.DGN ");
             Assert.Equal(new object[] { "12", "c1", dt, 1 }, new[] { Call(r, "GetIDbyGUID", "g1"), Call(r, "GetChkByGuid", "g1"), Call(r, "GetDate", "12"), Call(r, "GetCount") });
             Assert.Equal(DateTime.MinValue, Call(r, "GetDate", "13"));
+            Assert.Equal(last, Call(r, "GetLastImport"));
         }
     }
 }

@@ -119,6 +119,10 @@ namespace Tests
             Assert.False(Globals.ConnectDB());
             Assert.Null(Globals.objDB);
             Assert.Equal("", Globals.GetTableName(1));
+            // Connected, but no catalog table: the next lookup tries again and finds nothing.
+            Globals.strDB = "DSN=G4M;Database=information_schema";
+            Assert.False(Globals.ConnectDB());
+            Assert.Equal("", Globals.GetTableName(1));
             Globals.strDB = "G4M";
             Globals.objUstn = null;
             Assert.False(Globals.ConnectDB());

@@ -331,18 +331,16 @@ namespace GIS4Mobile
         }
 
         /// <summary>
-        /// Looks for /timestamps, but Init places the root at /data, so on documents this class
-        /// builds the lookup finds nothing and no attribute is written.
+        /// Stores the import time as the import attribute of the timestamps node, which is
+        /// added under the root when the document has none.
         /// </summary>
         public long SetLastImport(System.DateTime dt)
         {
             XmlNode node = null;
-            node = xShaddow.SelectSingleNode("/timestamps");
-            if (node != null)
+            node = xShaddow.SelectSingleNode("//timestamps");
+            if (node == null)
             {
-                // When /timestamps does exist, the attribute goes on a newly appended child, not
-                // on /timestamps itself, so GetLastImport does not read it.
-                node = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("timestamps"));                
+                node = xShaddow.DocumentElement.AppendChild((XmlNode)xShaddow.CreateElement("timestamps"));
             }
             if (node != null)
             {
@@ -355,7 +353,7 @@ namespace GIS4Mobile
         public DateTime GetLastImport()
         {
             DateTime dt = DateTime.MinValue;
-            XmlNode node = xShaddow.SelectSingleNode("/timestamps");
+            XmlNode node = xShaddow.SelectSingleNode("//timestamps");
             if (node != null)
             {
                 XmlAttribute attr = (XmlAttribute)node.Attributes.GetNamedItem("import");

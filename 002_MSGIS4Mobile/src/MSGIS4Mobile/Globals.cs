@@ -102,8 +102,12 @@ namespace MSGIS4Mobile
 				}
 				catch(Exception)
 				{
-					// Dropping the connection forces the next call to build a new one.
+					// Dropping the connection and a half-filled catalog forces the next call to
+					// build both anew.
+					if (objDB != null)
+						objDB.Close();
 					objDB = null;
+					mscatalog = null;
 					return false;
 				}
 			}

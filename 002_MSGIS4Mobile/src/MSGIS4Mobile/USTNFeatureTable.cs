@@ -288,9 +288,9 @@ namespace MSGIS4Mobile
                 maxLength = "0";
 
               DbType sType = DbType.String;
-              oletype = sType.ToString();
+              oletype = ((OleDbType)int.Parse(oletype)).ToString();
               if (oletype.ToLower().IndexOf("int") >= 0) sType = DbType.Int32;
-              if (oletype.ToLower().IndexOf("numeric") >= 0) sType = DbType.Double;
+              else if (oletype.ToLower().IndexOf("numeric") >= 0) sType = DbType.Double;
               else if (oletype.ToLower().IndexOf("date") >= 0) sType = DbType.DateTime;
               else if (oletype.ToLower().IndexOf("real") >= 0) sType = DbType.Double;
               else if (oletype.ToLower().IndexOf("bool") >= 0) sType = DbType.Boolean;
@@ -600,7 +600,12 @@ namespace MSGIS4Mobile
                   using (OleDbCommand objCMD = new OleDbCommand(sqltext, objDB))
                   using (OleDbDataReader reader = objCMD.ExecuteReader())
                   {
-                    reader.Read();
+                    // The attribute values fill the row's field columns; G4MID stays the
+                    // element's own.
+                    if (reader.Read())
+                      for (int i = 0; i < reader.FieldCount; i++)
+                        if (reader.GetName(i).ToUpper() != "G4MID" && dt.Columns.Contains(reader.GetName(i)) && !reader.IsDBNull(i))
+                          dr[reader.GetName(i)] = reader.GetValue(i);
                   }//using (OleDbDataReader reader = objCMD.ExecuteReader())
                 }
               }//if (objDB != null)

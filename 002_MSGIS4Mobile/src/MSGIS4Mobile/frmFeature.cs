@@ -142,7 +142,9 @@ namespace MSGIS4Mobile
             catch (Exception ex)
             {
                 // On any error the message is shown and the node keeps whatever children were
-                // added before it.
+                // added before it. Closing the connection also closes its reader.
+                if (Globals.objDB != null)
+                    Globals.objDB.Close();
                 MessageBox.Show(ex.Message);
             }
         }
@@ -210,7 +212,8 @@ namespace MSGIS4Mobile
                 MessageBox.Show("Must select coordinate system");
                 return;
             }
-            if (treeView1.SelectedNode == null)
+            // A root or a category is no feature.
+            if (treeView1.SelectedNode == null || treeView1.SelectedNode.Parent == null || treeView1.SelectedNode.Parent.Name == "CAT")
             {
                 MessageBox.Show("Must select feature");
                 return;

@@ -48,8 +48,8 @@ namespace MSGIS4Mobile
 
         private void button1_Click(object sender, EventArgs e)
         {
-            save();
-            this.Close();
+            if (save())
+                this.Close();
         }
 
         private void cmdList_Click(object sender, EventArgs e)
@@ -102,8 +102,9 @@ namespace MSGIS4Mobile
                         }
                     }
                 }
-                catch
+                catch (Exception d)
                 {
+                    MessageBox.Show(d.Message);
                 }
                 dataGridView1.DataSource = objDS;
                 dataGridView1.DataMember = "T";
@@ -252,26 +253,33 @@ namespace MSGIS4Mobile
             setbut();
             string th = "";
             if (dataGridView1.CurrentRow != null)
-                th = dataGridView1.CurrentRow .Cells [0].Value.ToString () ;
+                th = Convert.ToString(dataGridView1.CurrentRow .Cells [0].Value) ;
             if  (th != "")
             {
-                geodropbox.GDBox objGD = new geodropbox.GDBox();
-                string objDesc = objGD.DescribeTheme(txtUID.Text , txtPWD.Text , th);
-                XmlDocument objXML = new XmlDocument();
-                objXML.XmlResolver = null;
-                objXML.LoadXml(objDesc);
-                XmlNamespaceManager objManager = new XmlNamespaceManager(objXML.NameTable);
-                objManager.AddNamespace("gml", "http://www.opengis.net/gml");
-                objManager.AddNamespace("xs", "http://www.w3.org/2001/XMLSchema");
-                XmlNodeList nd = objXML.SelectNodes("//xs:complexType//xs:element", objManager);
-                listBox2.Items.Clear();
-                foreach (XmlNode ln in nd)
+                try
                 {
-                    XmlAttribute at = (XmlAttribute)ln.Attributes.GetNamedItem("name");
-                    if (at != null)
+                    geodropbox.GDBox objGD = new geodropbox.GDBox();
+                    string objDesc = objGD.DescribeTheme(txtUID.Text , txtPWD.Text , th);
+                    XmlDocument objXML = new XmlDocument();
+                    objXML.XmlResolver = null;
+                    objXML.LoadXml(objDesc);
+                    XmlNamespaceManager objManager = new XmlNamespaceManager(objXML.NameTable);
+                    objManager.AddNamespace("gml", "http://www.opengis.net/gml");
+                    objManager.AddNamespace("xs", "http://www.w3.org/2001/XMLSchema");
+                    XmlNodeList nd = objXML.SelectNodes("//xs:complexType//xs:element", objManager);
+                    listBox2.Items.Clear();
+                    foreach (XmlNode ln in nd)
                     {
-                        listBox2.Items.Add(at.InnerText);
+                        XmlAttribute at = (XmlAttribute)ln.Attributes.GetNamedItem("name");
+                        if (at != null)
+                        {
+                            listBox2.Items.Add(at.InnerText);
+                        }
                     }
+                }
+                catch (Exception d)
+                {
+                    MessageBox.Show(d.Message);
                 }
             }
         }
@@ -354,7 +362,7 @@ namespace MSGIS4Mobile
             }
         }
 
-        private void save()
+        private bool save()
         {
             try
             {
@@ -409,11 +417,12 @@ namespace MSGIS4Mobile
                     }
                     objAd.Update(objDT);
                 }
-
+                return true;
             }
-            catch (Exception)
+            catch (Exception d)
             {
-
+                MessageBox.Show(d.Message);
+                return false;
             }
         }
 

@@ -145,8 +145,9 @@ namespace MSGIS4Mobile
                 listView1.Columns[2].Width = -2;
                 listView1.Columns[3].Width = -2;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -296,7 +297,7 @@ namespace MSGIS4Mobile
                         {
                             string sValue = drData[n].ToString();
                             if (sValue != "")
-                                strGml += "<" + attrib[k] + ">" + sValue + "</" + attrib[k] + ">";
+                                strGml += "<" + attrib[k] + ">" + System.Security.SecurityElement.Escape(sValue) + "</" + attrib[k] + ">";
                         }
                     }
                 }
@@ -336,7 +337,7 @@ namespace MSGIS4Mobile
                                             {
                                                 string strData = objReader.GetValue(k).ToString();
                                                 if (strData != "")
-                                                    strGml += "<" + attrib[j] + ">" + strData + "</" + attrib[j] + ">";
+                                                    strGml += "<" + attrib[j] + ">" + System.Security.SecurityElement.Escape(strData) + "</" + attrib[j] + ">";
                                             }
                                         }
                                     }
@@ -669,7 +670,7 @@ namespace MSGIS4Mobile
                             nTotDel++;
                         objShd.RemoveItem(dsCheck.Tables[0].Rows[n][0].ToString());
                     }
-                    if (nDelCount > 0)
+                    if (nDelCount > 0 || dsCheck.Tables[0].Rows.Count > 0)
                         objShd.Save(DateTime.MinValue);
                     toolStripProgressBar1.Visible = false;
                 }
@@ -803,7 +804,10 @@ namespace MSGIS4Mobile
                     cmd.Parameters.AddWithValue("?", Globals.objUstn.ActiveDesignFile.Name);
                     OleDbDataReader objReader = cmd.ExecuteReader();
                     if (objReader.Read())
+                    {
                         strMapid = objReader.GetValue(0).ToString();
+                        objReader.Close();
+                    }
                     else
                     {
                         objReader.Close();
@@ -867,7 +871,7 @@ namespace MSGIS4Mobile
                                     // With image download on, the path is imageFolder\GUID.bmp, or
                                     // imageFolder\theme\GUID.bmp when the theme setting is "1".
                                     // Without download, strImage holds a service address built
-                                    // from the credentials, theme and ID instead of a path.
+                                    // from the user name, theme and ID instead of a path.
                                     if (Setup.Settings.GetValue("downloadImg") == "1")
                                     {
                                         strImage = Setup.Settings.GetValue("imageFolder") + @"\";
@@ -889,7 +893,7 @@ namespace MSGIS4Mobile
                                     }
                                     else
                                     {
-                                        strImage = "http://www.geoimages.example/geoboxmap/getimg.aspx?user=" + uid + "&pw=" + pwd + "&theme=" + sTheme + "&id=" + strGuid;
+                                        strImage = "http://www.geoimages.example/geoboxmap/getimg.aspx?user=" + uid + "&theme=" + sTheme + "&id=" + strGuid;
                                     }
                                 }
                             }
@@ -947,11 +951,13 @@ namespace MSGIS4Mobile
                             // for new or updated features.
                             if (strImage != "" && Setup.Settings.GetValue("downloadImg") == "1")
                             {
-                                System.IO.FileStream stream = new System.IO.FileStream(strImage, FileMode.Create, FileAccess.Write);
-                                BinaryWriter writer = new BinaryWriter(stream);
-                                byte[] imgData = svc.GetImage(uid, pwd, sTheme, new Guid(strGuid));
-                                writer.Write(imgData);
-                                writer.Close();
+                                using (System.IO.FileStream stream = new System.IO.FileStream(strImage, FileMode.Create, FileAccess.Write))
+                                {
+                                    BinaryWriter writer = new BinaryWriter(stream);
+                                    byte[] imgData = svc.GetImage(uid, pwd, sTheme, new Guid(strGuid));
+                                    writer.Write(imgData);
+                                    writer.Close();
+                                }
                             }
                             p.X = x;
                             p.Y = y2;
@@ -1023,14 +1029,16 @@ namespace MSGIS4Mobile
                                     // 200) and target (103, 198) give an offset of (3, -2).
                                     p.X = p.X - ele.AsCellElement.Origin.X;
                                     p.Y = p.Y - ele.AsCellElement.Origin.Y;
-                                    p.Z = ele.AsCellElement.Origin.Z;
+                                    // A zero Z offset keeps the cell's height.
+                                    p.Z = 0;
                                     ele.Move(ref p);
                                     ele.Rewrite();
-                                    // An update only moves the element. The continue skips the
-                                    // attribute table write and the shadow update below, so the
-                                    // stored date and checksum stay as they were.
-                                    continue;
                                 }
+                                // An update only moves the element, and an element deleted in the
+                                // drawing stays deleted. The continue skips the attribute table
+                                // write and the shadow update below, so the stored date and
+                                // checksum stay as they were.
+                                continue;
                             }
 
                             if (mslink > 0 && ele != null)
@@ -1336,7 +1344,7 @@ namespace MSGIS4Mobile
                         if (lsv.SubItems[4].Text == "" || radioButton1.Checked == false)
                             dtLastExport = System.DateTime.Now.AddYears(-50);
                         else
-                            dtLastExport = DateTime.Parse(lsv.SubItems[3].Text);
+                            dtLastExport = DateTime.Parse(lsv.SubItems[4].Text);
                         DateTime dtLastImport;
                         if (lsv.SubItems[3].Text == "" || radioButton1.Checked == false)
                             dtLastImport = System.DateTime.Now.AddYears(-50);
@@ -1386,9 +1394,10 @@ namespace MSGIS4Mobile
                             adapter = new OleDbDataAdapter();
                             ds = new DataSet();
                             // mslink is selected so the command builder can generate the UPDATE.
-                            // Only the first row with this theme is changed.
-                            adapter.SelectCommand = new OleDbCommand("select mslink,last_import,last_export from gis4mobile where theme=?", Globals.objDB);
+                            // Only the first row with this theme and feature is changed.
+                            adapter.SelectCommand = new OleDbCommand("select mslink,last_import,last_export from gis4mobile where theme=? and feature=?", Globals.objDB);
                             adapter.SelectCommand.Parameters.AddWithValue("?", theme);
+                            adapter.SelectCommand.Parameters.AddWithValue("?", nfeaId);
                             new OleDbCommandBuilder(adapter);
                             adapter.Fill(ds);
                             DataTable dt = ds.Tables[0];

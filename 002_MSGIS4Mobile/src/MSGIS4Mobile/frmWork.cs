@@ -302,6 +302,11 @@ namespace MSGIS4Mobile
                         cBox.SelectedIndex = iDefaultItem;
                     }
                    }
+                   else
+                   {
+                       rd.Dispose();
+                       cmd.Dispose();
+                   }
                
            }//objDB!=null
            return 0;
