@@ -11,7 +11,7 @@ if [ -n "$missing" ]; then
 fi
 dotnet build G4M.slnx -v q -nologo
 
-. 002_MSGIS4Mobile/db/db.sh
+. MSGIS4Mobile/db/db.sh
 mkdir -p "$G4M_RUN/gdbox/themes"
 [ -f "$G4M_RUN/gdbox/users.txt" ] || echo "g4m/demo;demo" >"$G4M_RUN/gdbox/users.txt"
 cp tests/data/*.xsd "$G4M_RUN/gdbox/themes/"

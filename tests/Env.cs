@@ -37,7 +37,7 @@ namespace Tests
 
         public static string Udl
         {
-            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_MSGIS4Mobile/db/G4M.udl")); }
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../MSGIS4Mobile/db/G4M.udl")); }
         }
 
         /// <summary>A new empty drawing attached through clsG4M.SetAppl, with a fresh database state.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for GDAL's C# binding (OSGeo.GDAL / OSGeo.OGR / OSGeo.OSR), holding only the members the
-// add-in calls (shared/GAPS.md 1.2). Each hands on to Debian's libgdal (libgdal.so.32, apt libgdal32)
+// add-in calls. Each hands on to Debian's libgdal (libgdal.so.32, apt libgdal32)
 // by P/Invoke. Axis order is traditional (x = longitude/easting, y = latitude/northing); errors throw
 // ApplicationException, as the binding's do.
 using System;

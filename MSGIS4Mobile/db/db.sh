@@ -1,4 +1,4 @@
-# Source this (". 002_MSGIS4Mobile/db/db.sh"): it starts the add-in's database and data source.
+# Source this (". MSGIS4Mobile/db/db.sh"): it starts the add-in's database and data source.
 # - installs mariadb-server, unixodbc and odbc-mariadb with apt-get when missing (as root);
 # - starts mariadbd as a plain background process, data in ${G4M_DBDIR:-/tmp/g4m-db} (outside
 #   the repo, socket inside it, 127.0.0.1:3306), or reuses the one already running there;
@@ -6,7 +6,7 @@
 # Afterwards: G4M_DB_PID is the server's PID, g4m_db_stop shuts it down. Returns non-zero on failure.
 
 if [ -n "${BASH_SOURCE:-}" ]; then G4M_DBSRC=$(cd "$(dirname "$BASH_SOURCE")" && pwd)
-else G4M_DBSRC=$(cd 002_MSGIS4Mobile/db 2>/dev/null && pwd); fi
+else G4M_DBSRC=$(cd MSGIS4Mobile/db 2>/dev/null && pwd); fi
 G4M_DBDIR=${G4M_DBDIR:-/tmp/g4m-db}
 G4M_DBSOCK=$G4M_DBDIR/s.sock
 
