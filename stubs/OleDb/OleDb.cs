@@ -12,7 +12,7 @@ using System.IO;
 
 namespace System.Data.OleDb
 {
-    public enum OleDbType { SmallInt = 2, Integer = 3, Double = 5, Date = 7, Boolean = 11, TinyInt = 16, BigInt = 20, Char = 129, Numeric = 131, DBDate = 133 }
+    public enum OleDbType { SmallInt = 2, Integer = 3, Double = 5, Date = 7, Boolean = 11, IUnknown = 13, TinyInt = 16, BigInt = 20, Char = 129, Numeric = 131, DBDate = 133, DBTimeStamp = 135 }
 
     public static class OleDbSchemaGuid
     {

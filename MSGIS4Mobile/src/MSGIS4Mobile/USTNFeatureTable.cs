@@ -60,14 +60,13 @@ namespace MSGIS4Mobile
     private bool SetUTM(string strUtmZone)
     {
       string[] strA;
-      string s = strUtmZone;
 
-      strA = s.Split(' ');
+      strA = strUtmZone.Split(' ');
       if (strA.Length > 1)
       {
         m_CRS = new SpatialReference("");
-        int z = int.Parse(strA[(strA.Length - 2)]);
-        m_CRS.SetUTM(z, (strA[(strA.Length - 1)] == "N" ? 1 : 0)); 
+        int z = int.Parse(strA[strA.Length - 2]);
+        m_CRS.SetUTM(z, strA[strA.Length - 1] == "N" ? 1 : 0);
         return true;
       }
       return false;
@@ -144,23 +143,19 @@ namespace MSGIS4Mobile
       // inner branch only runs for toG4M. The point is then returned unchanged.
       if ((m_Transform != null) && (!toG4M))
       {
-        double[] p2;
         double[] p = new double[2] {x, y};
-        p2 = p;
-        m_Transform.TransformPoint(p2);
-        x = p2[0];
-        y = p2[1];
+        m_Transform.TransformPoint(p);
+        x = p[0];
+        y = p[1];
       }
       else if (m_TransformRev != null)
       {
         if (toG4M)
         {
-          double[] p2;
           double[] p = new double[2] { x, y };
-          p2 = p;
-          m_TransformRev.TransformPoint(p2);
-          x = p2[0];
-          y = p2[1];
+          m_TransformRev.TransformPoint(p);
+          x = p[0];
+          y = p[1];
         }
       }
     }
@@ -250,7 +245,7 @@ namespace MSGIS4Mobile
           }
           finally
           {
-            if (reader != null) ((IDisposable)reader).Dispose();
+            if (reader != null) reader.Dispose();
           }
 
           entitynum = Globals.GetTableNum(tablename);
@@ -262,10 +257,10 @@ namespace MSGIS4Mobile
           {
             string colName = row["COLUMN_NAME"].ToString();
             string oletype = row["DATA_TYPE"].ToString();
-            // OleDb type 13 is skipped entirely, so it appears neither in colList nor as a field.
-            if (oletype == "13")
+            // IUnknown columns are skipped entirely, so they appear neither in colList nor as fields.
+            if (oletype == ((int)OleDbType.IUnknown).ToString())
               continue; //Skal ignoreres for udlevering til MS
-            else if (oletype == "135")
+            else if (oletype == ((int)OleDbType.DBTimeStamp).ToString())
               colList += ",to_char(" + tablename + "." + colName + ",'YYYY-MM-DD HH24:MI:SS') AS " + colName;
             else
               colList += "," + tablename + "." + colName;
@@ -323,7 +318,7 @@ namespace MSGIS4Mobile
             }
             finally
             {
-              if (reader != null) ((IDisposable)reader).Dispose();
+              if (reader != null) reader.Dispose();
             }
           }
           return true;
@@ -358,16 +353,16 @@ namespace MSGIS4Mobile
       // the row's geometry.
       if (id > 0)
       {
-        ele = Globals.objUstn.ActiveModelReference.GetElementByID64(id) as MicroStationDGN.Element;
+        ele = Globals.objUstn.ActiveModelReference.GetElementByID64(id);
       }
       else
       {
         ele = null;
         double xn = 0.0; double yn = 0.0;
         myGeo MyGeometry = (myGeo)ourDr["geom"];
-        string GeometryType = MyGeometry.wkt(2);
+        string wkt = MyGeometry.wkt(2);
 
-        if (GeometryType.IndexOf("POINT") >= 0)
+        if (wkt.IndexOf("POINT") >= 0)
         {
           if (MyGeometry.GetVertex(1, 1, ref xn, ref yn))
           {
@@ -382,7 +377,7 @@ namespace MSGIS4Mobile
               enh.X = xn;
               enh.Y = yn;
               enh.Z = 0;
-              ele = Globals.objUstn.CreateCellElement3(cellname, ref enh, true) as MicroStationDGN.Element;
+              ele = Globals.objUstn.CreateCellElement3(cellname, ref enh, true);
             }
             else
             {
@@ -393,7 +388,7 @@ namespace MSGIS4Mobile
               buf.X = xn; buf.Y = yn; enh.SetValue(buf, 0);
               buf = default(MicroStationDGN.Point3d);
               buf.X = xn; buf.Y = yn; enh.SetValue(buf, 1);
-              ele = Globals.objUstn.CreatePointStringElement1(null, ref enh, true) as MicroStationDGN.Element;
+              ele = Globals.objUstn.CreatePointStringElement1(null, ref enh, true);
             }
           }
         }
@@ -409,7 +404,7 @@ namespace MSGIS4Mobile
             vertices.SetValue(xn, 0, i);
             vertices.SetValue(yn, 1, i);
           }
-          ele = Globals.objUstn.CreateLineElement1(null, ref vertices) as MicroStationDGN.Element;
+          ele = Globals.objUstn.CreateLineElement1(null, ref vertices);
         }
         // If a point has no readable vertex, no element is created and 0 is returned.
         if (ele == null) return 0;
@@ -506,67 +501,67 @@ namespace MSGIS4Mobile
       eReader = Globals.objUstn.ActiveModelReference.Scan(scanCrit);
       while (eReader.MoveNext())
       {
-        string geomType = "";
-        ele = (MicroStationDGN.Element)eReader.Current;
+        string wkt = "";
+        ele = eReader.Current;
         {
           if (ele.IsCellElement)
           {
-            MicroStationDGN.CellElement buf = ele.AsCellElement;
-            if (buf != null)
+            MicroStationDGN.CellElement cell = ele.AsCellElement;
+            if (cell != null)
             {
               // A named cell is reduced to a point at its origin.
-              if (buf.Name.Length > 0)
+              if (cell.Name.Length > 0)
               {
-                MicroStationDGN.Point3d bufp = ele.AsCellElement.Origin;
-                trfPoint(ref bufp.X, ref bufp.Y, true);
-                geomType= "POINT("+bufp.X.ToString(this.usCulture) 
-                                 +" "+bufp.Y.ToString(this.usCulture) +")";
+                MicroStationDGN.Point3d origin = cell.Origin;
+                trfPoint(ref origin.X, ref origin.Y, true);
+                wkt= "POINT("+origin.X.ToString(this.usCulture) 
+                                 +" "+origin.Y.ToString(this.usCulture) +")";
               }
               else
               {
                 // An unnamed cell becomes one polygon whose rings are its shape sub-elements.
                 // Other sub-element types are ignored, and a cell with no shapes yields no row.
-                MicroStationDGN.ElementEnumerator subeles = buf.GetSubElements();
-                geomType = "";
+                MicroStationDGN.ElementEnumerator subeles = cell.GetSubElements();
+                wkt = "";
                 while (subeles.MoveNext())
                 {
-                  MicroStationDGN.Element subele = subeles.Current as MicroStationDGN.Element;
+                  MicroStationDGN.Element subele = subeles.Current;
                   if (subele.IsShapeElement)
                   {
-                    if (geomType.Length == 0)
+                    if (wkt.Length == 0)
                     {
-                      geomType = "POLYGON(";
+                      wkt = "POLYGON(";
                     }
-                    geomType= geomType + "(" + GetPoints(subele) + ")";
+                    wkt= wkt + "(" + GetPoints(subele) + ")";
                   }
                 }
-                if (geomType.Length > 0)
+                if (wkt.Length > 0)
                 {
-                  geomType += ")";
+                  wkt += ")";
                   // Rings are appended back to back, so "POLYGON((a)(b))" becomes
                   // "POLYGON((a),(b))".
-                  geomType = geomType.Replace(")(", "),(");
+                  wkt = wkt.Replace(")(", "),(");
                 }
               }
             }
           }
           else if (ele.IsLineElement)
           {
-            geomType= "LINESTRING(" + GetPoints(ele) + ")";
+            wkt= "LINESTRING(" + GetPoints(ele) + ")";
           }
           else if (ele.IsShapeElement)
           {
-            geomType= "POLYGON((" + GetPoints(ele) + "))";
+            wkt= "POLYGON((" + GetPoints(ele) + "))";
           }
 
-          if (geomType != "")
+          if (wkt != "")
           {
             DataRow dr = dt.NewRow();
-            OSGeo.OGR.Geometry geom = OSGeo.OGR.Geometry.CreateFromWkt(geomType);
+            OSGeo.OGR.Geometry geom = OSGeo.OGR.Geometry.CreateFromWkt(wkt);
             geom.AssignSpatialReference(m_InputCRS);
 
             myGeo g = null;
-            util.GML2Geo(geomType, ref g);
+            util.GML2Geo(wkt, ref g);
             // A row is only added when the WKT could be converted to the mobile geometry.
             if (g != null)
             {
@@ -593,8 +588,7 @@ namespace MSGIS4Mobile
                 if (g_mslink >= 0)
                 {
                   dr["mslink"] = g_mslink;
-                  string sqltext = "";
-                  sqltext = "select " + colList;
+                  string sqltext = "select " + colList;
                   sqltext = sqltext + " from " + tablename;
                   sqltext = sqltext + " where mslink=" + g_mslink.ToString();
                   using (OleDbCommand objCMD = new OleDbCommand(sqltext, objDB))
@@ -623,10 +617,7 @@ namespace MSGIS4Mobile
     /// </summary>
     private int DecodeEle(MicroStationDGN.Element ele)
     {
-      long id = ele.ID64;
-      id.ToString();
-      string geomType = "";
-      geomType = "POINT(" + ele.AsCellElement.Origin.X.ToString() + "," + ele.AsCellElement.Origin.Y.ToString() + ")";
+      string wkt = "POINT(" + ele.AsCellElement.Origin.X.ToString() + "," + ele.AsCellElement.Origin.Y.ToString() + ")";
 
       return 0;
     }
@@ -660,25 +651,22 @@ namespace MSGIS4Mobile
     }
 
     /// <summary>
-    /// Retrive id from geoegraphic object
+    /// Retrieve the mslink from a geographic object
     /// </summary>
     /// <param name="ele"></param>
     /// <param name="entitynum"></param>
     /// <returns></returns>
     private long GetMslink(MicroStationDGN.Element ele, int entitynum)
     {
-      int numAdded = 0;
-      MicroStationDGN.Element er;
-      object o = Type.Missing;
       int i = 0;
       MicroStationDGN.DatabaseLink lnk;
 
       if (ele.HasAnyDatabaseLinks(MsdDatabaseLinkage.msdDatabaseLinkageOle, entitynum))
       {
-        System.Array elks = ele.GetDatabaseLinks(MsdDatabaseLinkage.msdDatabaseLinkageOle, entitynum);
-        for (i = 0; i < elks.Length; i++)
+        System.Array links = ele.GetDatabaseLinks(MsdDatabaseLinkage.msdDatabaseLinkageOle, entitynum);
+        for (i = 0; i < links.Length; i++)
         {
-          lnk = elks.GetValue(i) as DatabaseLink;
+          lnk = links.GetValue(i) as DatabaseLink;
           if (lnk.EntityNumber == entitynum)
             return lnk.Mslink;
         }//for (i=0...
