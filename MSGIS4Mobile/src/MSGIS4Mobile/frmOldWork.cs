@@ -73,7 +73,7 @@ namespace MSGIS4Mobile
         /// <summary>
         /// The native library is initialised before anything can call Transform.
         /// </summary>
-        private void frmWork_Load(object sender, System.EventArgs e)
+        private void frmOldWork_Load(object sender, System.EventArgs e)
         {
             toolStripProgressBar1.Visible = false;
             toolStripStatusLabel1.Text = "";
@@ -355,7 +355,7 @@ namespace MSGIS4Mobile
         /// Reads the first data block stored under user attribute id 666 into strGuid. Returns
         /// false when there is none.
         /// </summary>
-        private bool GetGuidFromEleXX(ref string strGuid, MicroStationDGN.Element ele)
+        private bool GetGuidFromEle(ref string strGuid, MicroStationDGN.Element ele)
         {
             System.Array userData = ele.GetUserAttributeData(666);
             for (int n = 0; n < userData.Length; n++)
@@ -374,7 +374,7 @@ namespace MSGIS4Mobile
         /// Deletes the blocks under id 666 and adds one holding strGuid. Without rewrite the change
         /// is not written to the file here.
         /// </summary>
-        private void AddGuidToEleXX(MicroStationDGN.Element ele, string strGuid, bool rewrite)
+        private void AddGuidToEle(MicroStationDGN.Element ele, string strGuid, bool rewrite)
         {
             MicroStationDGN.DataBlock datablock = null;
             System.Array userData = ele.GetUserAttributeData(666);
@@ -383,8 +383,7 @@ namespace MSGIS4Mobile
                 ele.DeleteUserAttributeData(666, (short)n);
             }
             datablock = new MicroStationDGN.DataBlockClass();
-            string sGuid = strGuid.ToString();
-            datablock.CopyString(ref sGuid, true);
+            datablock.CopyString(ref strGuid, true);
             ele.AddUserAttributeData(666, datablock);
             if (rewrite)
                 ele.Rewrite();
@@ -417,7 +416,7 @@ namespace MSGIS4Mobile
                 // If no level has the feature's name, nothing is exported and 0 is returned.
                 MicroStationDGN.Level level = Globals.objUstn.ActiveDesignFile.Levels.Find(strFeature, null);
 
-                if (!(level == null))
+                if (level != null)
                 {
                     DataSet dsFeature = new DataSet();
                     if (Globals.objDB == null)
@@ -426,9 +425,9 @@ namespace MSGIS4Mobile
                     {
                         if (Globals.objDB.State == System.Data.ConnectionState.Closed)
                             Globals.objDB.Open();
-                        OleDbDataAdapter objCmd = new OleDbDataAdapter();
-                        objCmd.SelectCommand = new OleDbCommand("select tablename,fcellname from feature where mslink=" + lngFeature.ToString(), Globals.objDB);
-                        objCmd.Fill(dsFeature);
+                        OleDbDataAdapter objAd = new OleDbDataAdapter();
+                        objAd.SelectCommand = new OleDbCommand("select tablename,fcellname from feature where mslink=" + lngFeature.ToString(), Globals.objDB);
+                        objAd.Fill(dsFeature);
                         Globals.objDB.Close();
                         // Without a feature row the cell name stays empty, and the scan uses that
                         // empty name.
@@ -444,7 +443,7 @@ namespace MSGIS4Mobile
                     // Fence contents can hold any element. The loop keeps only cell headers and
                     // filters them by level.
                     if (bFence)
-                        elemEnum = (MicroStationDGN.ElementEnumerator)Globals.objUstn.ActiveDesignFile.Fence.GetContents(false, false);
+                        elemEnum = Globals.objUstn.ActiveDesignFile.Fence.GetContents(false, false);
                     else
                     {
                         MicroStationDGN.ElementScanCriteria oSearch = Globals.objUstn.CreateObjectInMicroStation("MicroStationDGN.ElementScanCriteria") as MicroStationDGN.ElementScanCriteria;
@@ -471,7 +470,7 @@ namespace MSGIS4Mobile
                         toolStripStatusLabel1.Text = nTot.ToString();
                         mslink = 0;
                         bool bDontUpd = false;
-                        MicroStationDGN.Element ele = elemEnum.Current as MicroStationDGN.Element;
+                        MicroStationDGN.Element ele = elemEnum.Current;
                         if (ele.Type == MicroStationDGN.MsdElementType.msdElementTypeCellHeader)
                         {
                             if (bFence)
@@ -573,7 +572,7 @@ namespace MSGIS4Mobile
                 int nTotDel = 0;
                 clsShaddow objShd = new clsShaddow();
                 string sId = "";
-                string table = "";      // Fcellname
+                string cellName = "";
                 string uuid = "";       // GUID
                 bool bGmlOk = false;
 
@@ -582,7 +581,7 @@ namespace MSGIS4Mobile
                 string delKeys = svc.GetDeletedFeaturesSinceDate(uid, pwd, sTheme, syncDate);
 
                 MicroStationDGN.Level level = Globals.objUstn.ActiveDesignFile.Levels.Find(strFeature, null);
-                if (!(level == null))
+                if (level != null)
                 {
                     DataSet dsFeature = new DataSet();
 
@@ -592,15 +591,15 @@ namespace MSGIS4Mobile
                     {
                         if (Globals.objDB.State == System.Data.ConnectionState.Closed)
                             Globals.objDB.Open();
-                        OleDbDataAdapter objCmd = new OleDbDataAdapter();
+                        OleDbDataAdapter objAd = new OleDbDataAdapter();
 
-                        objCmd.SelectCommand = new OleDbCommand("select tablename,fcellname from feature where mslink=" + lngFeature.ToString(), Globals.objDB);
-                        objCmd.Fill(dsFeature);
+                        objAd.SelectCommand = new OleDbCommand("select tablename,fcellname from feature where mslink=" + lngFeature.ToString(), Globals.objDB);
+                        objAd.Fill(dsFeature);
                         Globals.objDB.Close();
                         if (dsFeature.Tables.Count > 0 && dsFeature.Tables[0].Rows.Count > 0)
                         {
                             // Only the cell name is needed to find the elements.
-                            table = dsFeature.Tables[0].Rows[0][1].ToString(); //Fcellname
+                            cellName = dsFeature.Tables[0].Rows[0][1].ToString();
                         }
                         Globals.objDB.Close();
                     }
@@ -612,7 +611,7 @@ namespace MSGIS4Mobile
                     MicroStationDGN.ElementEnumerator elemEnum = null;
 
                     MicroStationDGN.ElementScanCriteria oSearch = Globals.objUstn.CreateObjectInMicroStation("MicroStationDGN.ElementScanCriteria") as MicroStationDGN.ElementScanCriteria;
-                    oSearch.IncludeOnlyCell(table);
+                    oSearch.IncludeOnlyCell(cellName);
                     oSearch.IncludeType(MicroStationDGN.MsdElementType.msdElementTypeCellHeader);
 
                     elemEnum = Globals.objUstn.ActiveModelReference.Scan(oSearch);
@@ -623,12 +622,11 @@ namespace MSGIS4Mobile
                     elemEnum.Reset();
                     while (elemEnum.MoveNext())
                     {
-                        MicroStationDGN.Element ele = elemEnum.Current as MicroStationDGN.Element;
+                        MicroStationDGN.Element ele = elemEnum.Current;
                         if (toolStripProgressBar1.Value + 1 < toolStripProgressBar1.Maximum)
                             toolStripProgressBar1.Value += 1;
                         bGmlOk = false;
-                        Int64 ag = ele.ID64;
-                        sId = ag.ToString();
+                        sId = ele.ID64.ToString();
                         uuid = objShd.GetGUID(sId);
                         for (int n = 0; n < dsCheck.Tables[0].Rows.Count; n++)
                         {
@@ -674,7 +672,7 @@ namespace MSGIS4Mobile
                         objShd.Save(DateTime.MinValue);
                     toolStripProgressBar1.Visible = false;
                 }
-                listBox1.Items.Add("Slettet " + nDelCount + " fra feature: " + strFeature.ToString());
+                listBox1.Items.Add("Slettet " + nDelCount + " fra feature: " + strFeature);
                 listBox1.Items.Add("Slettet " + nTotDel + " fra GeoDropBox theme " + sTheme);
 
             }
@@ -755,7 +753,7 @@ namespace MSGIS4Mobile
                 XmlNodeList nodes = null;
                 string strImage = "";
                 double x = 0;
-                double y2 = 0;
+                double y = 0;
                 double z = 0;
                 string strGuid = "";
                 string strMapid = "";
@@ -775,10 +773,10 @@ namespace MSGIS4Mobile
                 {
                     if (Globals.objDB.State == ConnectionState.Closed)
                         Globals.objDB.Open();
-                    OleDbDataAdapter objCmd = new OleDbDataAdapter();
+                    OleDbDataAdapter objAd = new OleDbDataAdapter();
 
-                    objCmd.SelectCommand = new OleDbCommand("select * from feature where mslink=" + lngFeature.ToString(), Globals.objDB);
-                    objCmd.Fill(dsFeature);
+                    objAd.SelectCommand = new OleDbCommand("select * from feature where mslink=" + lngFeature.ToString(), Globals.objDB);
+                    objAd.Fill(dsFeature);
                     if (dsFeature.Tables.Count > 0 && dsFeature.Tables[0].Rows.Count > 0)
                     {
                         drfeature = dsFeature.Tables[0].Rows[0];
@@ -865,7 +863,7 @@ namespace MSGIS4Mobile
                                 dtLastEdited = System.Xml.XmlConvert.ToDateTime(n3.InnerText);
                             else if (n3.Name.ToUpper() == "HASPICTURE")
                             {
-                                bHasPicture = (n3.InnerText.ToUpper() == "TRUE" ? true : false);
+                                bHasPicture = n3.InnerText.ToUpper() == "TRUE";
                                 if (bHasPicture)
                                 {
                                     // With image download on, the path is imageFolder\GUID.bmp, or
@@ -901,12 +899,12 @@ namespace MSGIS4Mobile
                             {
                                 string s = n3.InnerText;
                                 string[] xy = s.Split(new Char[] { ' ' });
-                                // pos holds "first second". The first value goes to y2 and the
+                                // pos holds "first second". The first value goes to y and the
                                 // second to x, mirroring the "Y X" order MakeGML writes. Transform
                                 // then turns degrees into projected coordinates.
                                 x = MyParse(xy[1]);
-                                y2 = MyParse(xy[0]);
-                                Transform(ref x, ref y2, ref z, false);
+                                y = MyParse(xy[0]);
+                                Transform(ref x, ref y, ref z, false);
                             }
                             else
                             {
@@ -960,7 +958,7 @@ namespace MSGIS4Mobile
                                 }
                             }
                             p.X = x;
-                            p.Y = y2;
+                            p.Y = y;
                             p.Z = z;
                             mslink = -1;
                             MicroStationDGN.Element ele = null;
@@ -974,7 +972,7 @@ namespace MSGIS4Mobile
                                         // A cell that cannot be created ends the whole import
                                         // through the outer catch. The finally block still saves
                                         // the shadow.
-                                        ele = (MicroStationDGN.Element)Globals.objUstn.CreateCellElement3(drfeature["fcellname"].ToString(), ref p, true);
+                                        ele = Globals.objUstn.CreateCellElement3(drfeature["fcellname"].ToString(), ref p, true);
                                     }
                                     catch (Exception)
                                     {
@@ -991,14 +989,14 @@ namespace MSGIS4Mobile
                                         mslink = AddRowToTable(drfeature["tablename"].ToString());
                                         if (mslink > 0)
                                         {
-                                            dblnk = (MicroStationDGN.DatabaseLink)Globals.objUstn.CreateDatabaseLink((int)mslink, Globals.GetTableNum(drfeature["tablename"].ToString()),
+                                            dblnk = Globals.objUstn.CreateDatabaseLink((int)mslink, Globals.GetTableNum(drfeature["tablename"].ToString()),
                                                                                                                       (MicroStationDGN.MsdDatabaseLinkage)128, true, 1);
                                             ele.AddDatabaseLink(dblnk);
                                         }
                                     }
                                     // Every new cell also links to its row in the feature table,
                                     // keyed by lngFeature.
-                                    dblnk = (MicroStationDGN.DatabaseLink)Globals.objUstn.CreateDatabaseLink((int)lngFeature, Globals.GetTableNum("feature"),
+                                    dblnk = Globals.objUstn.CreateDatabaseLink((int)lngFeature, Globals.GetTableNum("feature"),
                                                                                                                         (MicroStationDGN.MsdDatabaseLinkage)128, true, Globals.GetTableNum("feature"));
                                     ele.AddDatabaseLink(dblnk);
                                     ele.let_Level(level);
@@ -1016,7 +1014,7 @@ namespace MSGIS4Mobile
                             else if (bUpd == true)
                             {
                                 int iTableNum = Globals.GetTableNum(drfeature["tablename"].ToString());
-                                ele = Globals.objUstn.ActiveModelReference.GetElementByID64(long.Parse(strId)) as MicroStationDGN.Element;
+                                ele = Globals.objUstn.ActiveModelReference.GetElementByID64(long.Parse(strId));
                                 if (ele != null)
                                 {
                                     if (iTableNum > 0)
@@ -1044,14 +1042,14 @@ namespace MSGIS4Mobile
                             if (mslink > 0 && ele != null)
                             {
                                 string sqlUpd = "";
-                                OleDbDataAdapter objCmd = new OleDbDataAdapter();
+                                OleDbDataAdapter objAd = new OleDbDataAdapter();
                                 DataSet dsData = new DataSet();
                                 // FillSchema fills DataType and MaxLength, which the checks below
                                 // rely on. The update itself runs as hand-built SQL.
-                                objCmd.SelectCommand = new OleDbCommand("select * from " + drfeature["tablename"].ToString() + " where mslink=" + mslink.ToString(), Globals.objDB);
-                                new OleDbCommandBuilder(objCmd);
-                                objCmd.FillSchema(dsData, SchemaType.Mapped);
-                                objCmd.Fill(dsData);
+                                objAd.SelectCommand = new OleDbCommand("select * from " + drfeature["tablename"].ToString() + " where mslink=" + mslink.ToString(), Globals.objDB);
+                                new OleDbCommandBuilder(objAd);
+                                objAd.FillSchema(dsData, SchemaType.Mapped);
+                                objAd.Fill(dsData);
 
                                 DataTable dt = dsData.Tables[0];
                                 DataRow dr = dt.Rows[0];
@@ -1301,7 +1299,7 @@ namespace MSGIS4Mobile
                 {
                     string feature = "";
                     string theme = "";
-                    string guid = "";
+                    string uid = "";
                     string pwd = "";
                     int nfeaId = 0;
                     ListViewItem lsv = listView1.Items[n];
@@ -1311,7 +1309,7 @@ namespace MSGIS4Mobile
                         nfeaId = int.Parse(lsv.Tag.ToString());
                         feature = lsv.SubItems[0].Text;
                         theme = lsv.SubItems[1].Text;
-                        guid = lsv.SubItems[2].Text;
+                        uid = lsv.SubItems[2].Text;
 
                         listBox1.Items.Add("Tema: " + theme + "->" + feature + " (" + nfeaId.ToString() + ")");
                         OleDbDataAdapter adapter;
@@ -1324,13 +1322,13 @@ namespace MSGIS4Mobile
                         // sync with a message box.
                         string sql = "select gdbuid,gdbpw from gis4mobile where feature=" + nfeaId + " and gdbuid=?";
                         adapter.SelectCommand = new OleDbCommand(sql, Globals.objDB);
-                        adapter.SelectCommand.Parameters.AddWithValue("?", guid);
+                        adapter.SelectCommand.Parameters.AddWithValue("?", uid);
                         adapter.Fill(ds);
                         pwd = ds.Tables[0].Rows[0][1].ToString();
                         ds.Dispose();
                         adapter.Dispose();
 
-                        strAttribList = GetAttribList(svc, theme, guid, pwd);
+                        strAttribList = GetAttribList(svc, theme, uid, pwd);
 
                         // radioButton1 is incremental mode; otherwise the sync is complete.
                         if (radioButton1.Checked == false)
@@ -1357,9 +1355,9 @@ namespace MSGIS4Mobile
                         {
                             listBox1.Items.Add("Get from server " + theme);
                             listBox1.Refresh();
-                            xGml.LoadXml(svc.GetFeaturesSinceDate(guid, pwd, theme, "GML", 4326, 0, 0, 0, 0, dtLastImport));
+                            xGml.LoadXml(svc.GetFeaturesSinceDate(uid, pwd, theme, "GML", 4326, 0, 0, 0, 0, dtLastImport));
                             listBox1.Refresh();
-                            ImportParseGML(strAttribList, theme, feature, guid, pwd, nfeaId, svc, xGml);
+                            ImportParseGML(strAttribList, theme, feature, uid, pwd, nfeaId, svc, xGml);
                             // Each date is taken after its step finishes and shown in the list.
                             dtLastImport = DateTime.Now;
                             lsv.SubItems[3].Text = dtLastImport.ToString();
@@ -1370,7 +1368,7 @@ namespace MSGIS4Mobile
                         {
                             listBox1.Items.Add("Export ..");
                             listBox1.Refresh();
-                            ExportLsaWKT(chkFence.Checked, strAttribList, theme, guid, pwd, feature, nfeaId, dtLastExport, svc);
+                            ExportLsaWKT(chkFence.Checked, strAttribList, theme, uid, pwd, feature, nfeaId, dtLastExport, svc);
                             dtLastExport = DateTime.Now;
                             lsv.SubItems[4].Text = dtLastExport.ToString();
                             listBox1.Items.Add("Export complete");
@@ -1380,7 +1378,7 @@ namespace MSGIS4Mobile
                         {
                             listBox1.Items.Add("Deleting ..");
                             listBox1.Refresh();
-                            DeleteSync(theme, feature, guid, pwd, nfeaId, dtDeletedSince, svc);
+                            DeleteSync(theme, feature, uid, pwd, nfeaId, dtDeletedSince, svc);
                             listBox1.Items.Add("Delete complete");
                             listBox1.Refresh();
                         }
@@ -1423,7 +1421,7 @@ namespace MSGIS4Mobile
         /// Shuts down the native library and the connection when the form really closes. Errors are
         /// ignored.
         /// </summary>
-        private void frmWork_FormClosing(object sender, FormClosingEventArgs e)
+        private void frmOldWork_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {
@@ -1452,7 +1450,7 @@ namespace MSGIS4Mobile
         {
         }
 
-        private void cmdSync_Click_1(object sender, System.EventArgs e)
+        private void cmdSync_Click(object sender, System.EventArgs e)
         {
             DoSync();
         }
@@ -1680,9 +1678,9 @@ namespace MSGIS4Mobile
             this.cmdSync.Size = new System.Drawing.Size(56, 52);
             this.cmdSync.TabIndex = 36;
             this.cmdSync.UseVisualStyleBackColor = true;
-            this.cmdSync.Click += new System.EventHandler(this.cmdSync_Click_1);
+            this.cmdSync.Click += new System.EventHandler(this.cmdSync_Click);
             // 
-            // frmWork
+            // frmOldWork
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -1705,10 +1703,10 @@ namespace MSGIS4Mobile
             this.Controls.Add(this.cmdExit);
             this.Controls.Add(this.cmdSetup);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
-            this.Name = "frmWork";
+            this.Name = "frmOldWork";
             this.Text = "GIS4Mobile syncronize GeoDropBox (c) GIS4Mobile ";
-            this.Load += new System.EventHandler(this.frmWork_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmWork_FormClosing);
+            this.Load += new System.EventHandler(this.frmOldWork_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmOldWork_FormClosing);
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
             this.ResumeLayout(false);
