@@ -48,10 +48,9 @@ namespace GIS4Mobile
             // Quotes and dots become underscores and slashes are dropped, so names that differ
             // only in those characters share one file.
             strTablename = strTable.Replace("'", "_").Replace(".", "_").Replace('"', '_').Replace("/", "");             // Remove dots from filename
-            string folder = strWorkFolder;
-            if (!Directory.Exists(folder))
+            if (!Directory.Exists(strWorkFolder))
             {
-                Directory.CreateDirectory(folder);
+                Directory.CreateDirectory(strWorkFolder);
             }
             strPath = strWorkFolder + @"\" + "ustn_" + strTablename + "_shdw.xml";
             if (File.Exists(strPath))
@@ -67,17 +66,16 @@ namespace GIS4Mobile
             }
             else
             {
-                node2 = null;
-                xShaddow.AppendChild((XmlNode)xShaddow.CreateProcessingInstruction("xml", "version='1.0' encoding='utf-8'"));
-                node = xShaddow.AppendChild((XmlNode)xShaddow.CreateElement("data"));
-                XmlNode node3 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("feature"));
-                node2 = node3.AppendChild((XmlNode)node3.OwnerDocument.CreateElement("name"));
+                xShaddow.AppendChild(xShaddow.CreateProcessingInstruction("xml", "version='1.0' encoding='utf-8'"));
+                node = xShaddow.AppendChild(xShaddow.CreateElement("data"));
+                XmlNode node3 = node.AppendChild(node.OwnerDocument.CreateElement("feature"));
+                node2 = node3.AppendChild(node3.OwnerDocument.CreateElement("name"));
                 node2.InnerText = strTable;
-                node2 = node3.AppendChild((XmlNode)node3.OwnerDocument.CreateElement("warehouseName"));
+                node2 = node3.AppendChild(node3.OwnerDocument.CreateElement("warehouseName"));
                 node2.InnerText = strWarehouseName;
-                node2 = node3.AppendChild((XmlNode)node3.OwnerDocument.CreateElement("warehouseLocation"));
+                node2 = node3.AppendChild(node3.OwnerDocument.CreateElement("warehouseLocation"));
                 node2.InnerText = strLocation;
-                node2 = node3.AppendChild((XmlNode)node3.OwnerDocument.CreateElement("info"));
+                node2 = node3.AppendChild(node3.OwnerDocument.CreateElement("info"));
                 node2.InnerText = strInfo;
             }
             return true;
@@ -90,8 +88,7 @@ namespace GIS4Mobile
         {
             try
             {
-                int tmp = xShaddow.SelectNodes("/data/feature/e").Count;
-                return tmp;
+                return xShaddow.SelectNodes("/data/feature/e").Count;
             }
             catch
             {
@@ -113,7 +110,7 @@ namespace GIS4Mobile
                 node2 = node.SelectSingleNode("attrib[.=" + XPathLiteral(strName) + "]");
                 if (node2 == null)
                 {
-                    node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("attrib"));
+                    node2 = node.AppendChild(node.OwnerDocument.CreateElement("attrib"));
                     node2.InnerText = strName;
                 }
             }
@@ -167,7 +164,7 @@ namespace GIS4Mobile
         {
             XmlNode node = null;
             XmlNode node2 = null;
-            node = xShaddow.SelectSingleNode("/data/feature/e/guid[.=" + XPathLiteral(GUID.ToString()) + "]");
+            node = xShaddow.SelectSingleNode("/data/feature/e/guid[.=" + XPathLiteral(GUID) + "]");
             if (node != null)
             {
                 node = node.ParentNode;
@@ -204,14 +201,14 @@ namespace GIS4Mobile
         private XmlNode GetIDNode(string ID, bool create)
         {
             XmlNode node = null;
-            node = xShaddow.SelectSingleNode("/data/feature/e/id[.=" + XPathLiteral(ID.ToString()) + "]");
+            node = xShaddow.SelectSingleNode("/data/feature/e/id[.=" + XPathLiteral(ID) + "]");
             if (node == null)
             {
                 // Both prefixes are removed anywhere in the string, not only at its start.
-                node = xShaddow.SelectSingleNode("/data/feature/e/id[.=" + XPathLiteral(ID.ToString().Replace("msl:", "").Replace("id:", "")) + "]");
+                node = xShaddow.SelectSingleNode("/data/feature/e/id[.=" + XPathLiteral(ID.Replace("msl:", "").Replace("id:", "")) + "]");
                 if (node != null)
                 {
-                    node.InnerText = ID.ToString();
+                    node.InnerText = ID;
                 }
             }
             if (node == null)
@@ -224,20 +221,20 @@ namespace GIS4Mobile
                         node = xShaddow.SelectSingleNode("/data");
                         if (node != null)
                         {
-                            node = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("feature"));
+                            node = node.AppendChild(node.OwnerDocument.CreateElement("feature"));
                         }
                     }
                     if (node != null)
                     {
-                        node = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("e"));
+                        node = node.AppendChild(node.OwnerDocument.CreateElement("e"));
                     }
                     if (node != null)
                     {
-                        node = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("id"));
+                        node = node.AppendChild(node.OwnerDocument.CreateElement("id"));
                     }
                     if (node != null)
                     {
-                        node.InnerText = ID.ToString();
+                        node.InnerText = ID;
                     }
                 }
             }
@@ -255,7 +252,7 @@ namespace GIS4Mobile
         private XmlNode GetGuidNode(string guid, bool create)
         {
             XmlNode node = null;
-            node = xShaddow.SelectSingleNode("/data/feature/e/guid[.=" + XPathLiteral(guid.ToString()) + "]");
+            node = xShaddow.SelectSingleNode("/data/feature/e/guid[.=" + XPathLiteral(guid) + "]");
             if (node == null)
             {
                 if (create)
@@ -266,20 +263,20 @@ namespace GIS4Mobile
                         node = xShaddow.SelectSingleNode("/data");
                         if (node != null)
                         {
-                            node = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("feature"));
+                            node = node.AppendChild(node.OwnerDocument.CreateElement("feature"));
                         }
                     }
                     if (node != null)
                     {
-                        node = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("e"));
+                        node = node.AppendChild(node.OwnerDocument.CreateElement("e"));
                     }
                     if (node != null)
                     {
-                        node = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("guid"));
+                        node = node.AppendChild(node.OwnerDocument.CreateElement("guid"));
                     }
                     if (node != null)
                     {
-                        node.InnerText = guid.ToString();
+                        node.InnerText = guid;
                     }
                 }
             }
@@ -302,7 +299,7 @@ namespace GIS4Mobile
                 node2 = node.SelectSingleNode("chk");
                 if (node2 == null)
                 {
-                    node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("chk"));
+                    node2 = node.AppendChild(node.OwnerDocument.CreateElement("chk"));
                 }
                 if (node2 != null)
                 {
@@ -311,7 +308,7 @@ namespace GIS4Mobile
                 node2 = node.SelectSingleNode("guid");
                 if (node2 == null)
                 {
-                    node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("guid"));
+                    node2 = node.AppendChild(node.OwnerDocument.CreateElement("guid"));
                 }
                 if (node2 != null)
                 {
@@ -320,7 +317,7 @@ namespace GIS4Mobile
                 node2 = node.SelectSingleNode("dt");
                 if (node2 == null)
                 {
-                    node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("dt"));
+                    node2 = node.AppendChild(node.OwnerDocument.CreateElement("dt"));
                 }
                 if (node2 != null)
                 {
@@ -340,7 +337,7 @@ namespace GIS4Mobile
             node = xShaddow.SelectSingleNode("//timestamps");
             if (node == null)
             {
-                node = xShaddow.DocumentElement.AppendChild((XmlNode)xShaddow.CreateElement("timestamps"));
+                node = xShaddow.DocumentElement.AppendChild(xShaddow.CreateElement("timestamps"));
             }
             if (node != null)
             {
@@ -374,7 +371,7 @@ namespace GIS4Mobile
                 node2 = node.SelectSingleNode("chk");
                 if (node2 == null)
                 {
-                    node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("chk"));
+                    node2 = node.AppendChild(node.OwnerDocument.CreateElement("chk"));
                 }
                 if (node2 != null)
                 {
@@ -409,11 +406,11 @@ namespace GIS4Mobile
                     node2 = node.SelectSingleNode("guid");
                     if (node2 == null)
                     {
-                        node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("guid"));
+                        node2 = node.AppendChild(node.OwnerDocument.CreateElement("guid"));
                     }
                     if (node2 != null)
                     {
-                        node2.InnerText = guid.ToString();
+                        node2.InnerText = guid;
                     }
                 }
             }
@@ -430,7 +427,7 @@ namespace GIS4Mobile
                 node2 = node.SelectSingleNode("dt");
                 if (node2 == null)
                 {
-                    node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("dt"));
+                    node2 = node.AppendChild(node.OwnerDocument.CreateElement("dt"));
                 }
                 if (node2 != null)
                 {
@@ -449,7 +446,7 @@ namespace GIS4Mobile
                 node2 = node.SelectSingleNode("mslink");
                 if (node2 == null)
                 {
-                    node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("mslink"));
+                    node2 = node.AppendChild(node.OwnerDocument.CreateElement("mslink"));
                 }
                 if (node2 != null)
                 {
@@ -487,11 +484,11 @@ namespace GIS4Mobile
             foreach (XmlNode n in nodes)
             {
                 rNew = dsRet.Tables[0].NewRow();
-                rNew[0] = n.InnerText.ToString();
+                rNew[0] = n.InnerText;
                 node = n.ParentNode.SelectSingleNode("guid");
                 if (node != null)
                 {
-                    rNew[1] = node.InnerText.ToString();
+                    rNew[1] = node.InnerText;
                 }
                 dsRet.Tables[0].Rows.Add(rNew);
             }
@@ -515,7 +512,7 @@ namespace GIS4Mobile
                     node2 = node.SelectSingleNode("lastexport");
                     if (node2 == null)
                     {
-                        node2 = node.AppendChild((XmlNode)node.OwnerDocument.CreateElement("lastexport"));
+                        node2 = node.AppendChild(node.OwnerDocument.CreateElement("lastexport"));
                     }
                     if (node2 != null)
                     {

@@ -39,7 +39,7 @@ namespace MSGIS4Mobile
 			{
 				// Table names match case-insensitively; the first matching row wins, and 0 means
 				// not found or no catalog.
-				if (mscatalog.Tables[0].Rows[i]["tablename"].ToString().ToLower() == name.ToString().ToLower())
+				if (mscatalog.Tables[0].Rows[i]["tablename"].ToString().ToLower() == name.ToLower())
 					return int.Parse(mscatalog.Tables[0].Rows[i]["entitynum"].ToString());
 			}
 			return 0;
@@ -78,7 +78,7 @@ namespace MSGIS4Mobile
 						{
 							objDB = new OleDbConnection(strDB);
 						}
-						if(objDB.State != System.Data.ConnectionState.Open)
+						if(objDB.State != ConnectionState.Open)
 						{
 							objDB.ConnectionString = strDB;
 							objDB.Open();
@@ -88,7 +88,7 @@ namespace MSGIS4Mobile
 						if (objDB.State == ConnectionState.Open && mscatalog == null)
 						{
 							mscatalog = new DataSet();
-							System.Data.OleDb.OleDbDataAdapter objAdapter = new System.Data.OleDb.OleDbDataAdapter();
+							OleDbDataAdapter objAdapter = new OleDbDataAdapter();
 							objAdapter.SelectCommand = new OleDbCommand("select tablename,entitynum from mscatalog", objDB);
 							objAdapter.Fill(mscatalog);
 							objDB.Close();

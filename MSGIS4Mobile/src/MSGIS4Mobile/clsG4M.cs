@@ -5,7 +5,6 @@ namespace MSGIS4Mobile
 {
     public class clsG4M
     {
-        private long app;
         public frmWork frm = null;
         public void SetAppl(object appl)
         {

@@ -182,8 +182,7 @@ namespace MSGIS4Mobile
         /// </summary>
         private void BuildTree()
         {
-            TreeNode t = null;
-            t = new TreeNode();
+            TreeNode t = new TreeNode();
             t.Text = "Levels";
             t.Name = "lv";
             t.Tag = "lv";

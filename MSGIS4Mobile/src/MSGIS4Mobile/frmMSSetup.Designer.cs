@@ -289,7 +289,7 @@ namespace MSGIS4Mobile
             this.chkDownloadImg.UseVisualStyleBackColor = true;
             this.chkDownloadImg.CheckedChanged += new System.EventHandler(this.chkDownloadImg_CheckedChanged);
             // 
-            // frmSetup
+            // frmMSSetup
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -321,10 +321,10 @@ namespace MSGIS4Mobile
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "frmSetup";
+            this.Name = "frmMSSetup";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Setup GeoDropBox access";
-            this.Load += new System.EventHandler(this.frmSetup_Load);
+            this.Load += new System.EventHandler(this.frmMSSetup_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -13,11 +13,9 @@ namespace MSGIS4Mobile
             InitializeComponent();
         }
 
-        private void frmSetup_Load(object sender, EventArgs e)
+        private void frmMSSetup_Load(object sender, EventArgs e)
         {
-            TreeNode tn = null;
-
-            tn= new TreeNode();
+            TreeNode tn = new TreeNode();
             tn.Text = "Levels";
             tn.Name = "lv";
             tn.Tag = "lv";
@@ -31,12 +29,12 @@ namespace MSGIS4Mobile
             treeView1.Nodes.Add(tn);
             chkDownloadImg.Checked = true;
             chkDownloadImg.Checked =  false;
-            chkDownloadImg.Checked = Setup.Settings.GetValue("downloadImg") == "1" ? true : false;
+            chkDownloadImg.Checked = Setup.Settings.GetValue("downloadImg") == "1";
             txtUID.Text = Setup.Settings.GetValue("uid");
             txtPWD.Text = Setup.Settings.GetValue("pwd");
             txtImgFldr.Text = Setup.Settings.GetValue("imageFolder");
             txtShdwFldr.Text = Setup.Settings.GetValue("shdwFldr");
-            chkAdmThemeNameToImgFldr.Checked  = Setup.Settings.GetValue("addThemeNameToImgFolder") == "1" ? true : false;
+            chkAdmThemeNameToImgFldr.Checked  = Setup.Settings.GetValue("addThemeNameToImgFolder") == "1";
             System.Windows.Forms.ToolTip tip = new System.Windows.Forms.ToolTip();
             tip.SetToolTip(cmdUseFeature, "Use selected feature/level for selected theme");
         }
@@ -161,7 +159,7 @@ namespace MSGIS4Mobile
                 if (e.Node.Name == "lv")
                 {
                     e.Node.Nodes.Clear();
-                    foreach (MicroStationDGN.Level l in MSGIS4Mobile.Globals.objUstn.ActiveDesignFile.Levels)
+                    foreach (MicroStationDGN.Level l in Globals.objUstn.ActiveDesignFile.Levels)
                     {
                         TreeNode tn = new TreeNode();
                         tn.Text = l.Name;
@@ -308,9 +306,9 @@ namespace MSGIS4Mobile
                 DataSet objDS = dataGridView1.DataSource as DataSet;
                 if (objDS != null)
                 {
-                    DataGridViewRow cu = dataGridView1.CurrentRow;
-                    cu.Cells[1].Value = fc;
-                    cu.Cells[2].Value = fname;
+                    DataGridViewRow row = dataGridView1.CurrentRow;
+                    row.Cells[1].Value = fc;
+                    row.Cells[2].Value = fname;
                 }
             }
         }
@@ -403,7 +401,7 @@ namespace MSGIS4Mobile
                                     break;
                                 }
                             }
-                            if (add == true)
+                            if (add)
                             {
                                 DataRow dr = objDT.NewRow();
                                 dr["theme"] = dataGridView1[0, i].Value.ToString().Trim();

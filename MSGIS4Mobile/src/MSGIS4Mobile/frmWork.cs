@@ -187,17 +187,17 @@ namespace MSGIS4Mobile
 
             // PATH must list the GDAL folders before the first OSGeo call below, which loads the
             // native libraries.
-            string strp = Environment.GetEnvironmentVariable("PATH");
-            string strp2 = gdalPath + @"\bin;" + gdalPath + @"\bin\gdal\csharp;";
-            string strp3 = gdalPath + @"\bin";
+            string path = Environment.GetEnvironmentVariable("PATH");
+            string gdalDirs = gdalPath + @"\bin;" + gdalPath + @"\bin\gdal\csharp;";
+            string gdalBin = gdalPath + @"\bin";
             // Prepended only when absent, so repeated loads do not grow PATH.
-            if (!strp.Contains(strp2))
+            if (!path.Contains(gdalDirs))
             {
-                strp = strp2 + ";" + strp;
-                Environment.SetEnvironmentVariable("PATH", strp);
+                path = gdalDirs + ";" + path;
+                Environment.SetEnvironmentVariable("PATH", path);
             }
 
-            OSGeo.GDAL.Gdal.SetConfigOption("GDAL_DATA", strp3);
+            OSGeo.GDAL.Gdal.SetConfigOption("GDAL_DATA", gdalBin);
             Environment.SetEnvironmentVariable("PGCLIENTENCODING", "UTF8");
             OSGeo.GDAL.Gdal.SetConfigOption("PGCLIENTENCODING", "UTF8");
 
@@ -263,10 +263,9 @@ namespace MSGIS4Mobile
                    rd.Dispose();
                    cmd.Dispose();
 
-                   object[] restrictions = null;
                    // Column restrictions are catalog, schema, table, column. Only the table name
                    // is filtered, so same-named tables in other schemas also add columns.
-                   object[] restrictions1 = { null, null, sTable, null };
+                   object[] restrictions = { null, null, sTable, null };
 
                    System.Data.DataTable tblColumns;
 
@@ -275,7 +274,6 @@ namespace MSGIS4Mobile
 
 
 
-                   restrictions = restrictions1;
                    tblColumns = Globals.objDB.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, restrictions);
                    
                
@@ -286,7 +284,6 @@ namespace MSGIS4Mobile
                        {
 
                            int iItem = cBox.Items.Add(dr["COLUMN_NAME"]);
-                           int itype = int.Parse(dr["DATA_TYPE"].ToString());
 
                            // The default is matched case-sensitively.
                            if (dr["COLUMN_NAME"].ToString() == strDefault)
@@ -351,8 +348,7 @@ namespace MSGIS4Mobile
         {
             fields = new List<myField>();
             
-            string s = strFeature;
-            string[] tarray = s.Split('@');
+            string[] parts = strFeature.Split('@');
 
             myField mf = new myField("G4MID", DbType.AnsiString, 0);
 			mf.Typ = DbType.String;
@@ -360,7 +356,7 @@ namespace MSGIS4Mobile
             fields.Add(mf);
             geometry.Add("POINT");
             
-            return tarray[0];
+            return parts[0];
         }
 
         private bool g4Mctrl1_GetFilespecForLayer(string featureName, out string layerSpec, out string filter)

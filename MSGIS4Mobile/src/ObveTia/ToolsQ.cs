@@ -67,17 +67,16 @@ namespace ObveTia
             {
                 if (t.IndexOf("schemas=") >= 0)
                 {
-                    string st = t;
-                    string[] y = st.Split(new char[] { '=' });
-                    schema = y[1];
+                    string[] parts = t.Split(new char[] { '=' });
+                    schema = parts[1];
                 }
                 if (t.IndexOf("table=") == 0)
                 {
-                    string[] y = t.Replace("table=", "").Replace("\"", "").Split(new char[] { '.' });
-                    if (y.Length > 1)
+                    string[] parts = t.Replace("table=", "").Replace("\"", "").Split(new char[] { '.' });
+                    if (parts.Length > 1)
                     {
-                        schema = y[0];
-                        conn += "ACTIVE_SCHEMA=" + y[0] + " ";
+                        schema = parts[0];
+                        conn += "ACTIVE_SCHEMA=" + parts[0] + " ";
                     }
                 }
                 if (t.IndexOf("dbname=") == 0 || t.IndexOf("host=") == 0 || t.IndexOf("password=") == 0 || t.IndexOf("user=") == 0 || t.IndexOf("port=") == 0)

@@ -50,8 +50,8 @@ namespace MSGIS4Mobile.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("exit", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("exit", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -59,8 +59,8 @@ namespace MSGIS4Mobile.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("settings", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("settings", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -68,8 +68,8 @@ namespace MSGIS4Mobile.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("sync", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("sync", resourceCulture);
+                return (Bitmap)obj;
             }
         }
     }
